@@ -1,0 +1,79 @@
+using UnityEngine;
+
+/// <summary>
+/// Every 3.5 to 5.5 seconds spawns a random player prefab at a random point, starting 3 seconds
+/// after enabling.
+/// </summary>
+public class SpawnPlayersFromPoints : MonoBehaviour 
+{
+	
+	public Transform[] spawnPoints;
+	public GameObject[] players;
+	
+	int lastSpawnPoint;
+	int lastSpawnSkin;
+	
+	float spawnTimer = 3.0f;
+	
+	void OnEnable ()
+	{
+		
+		spawnTimer = 3.0f;
+		
+	}
+	
+	void Update ()
+	{
+		
+		spawnTimer -= Time.deltaTime;
+		
+		if (spawnTimer <= 0.0f)
+		{
+			SpawnPlayer ();
+		}
+		
+	}
+	
+	void SpawnPlayer ()
+	{
+		
+		spawnTimer = Random.Range (3.5f, 5.5f);
+		
+		// The int Random.Range excludes its upper bound, so with Length - 1 the last point is
+		// never chosen; for 4 points, only 0 to 2 are possible.
+		int spawnPointNumber = Random.Range (0, spawnPoints.Length - 1);
+
+		//don't spawn from the same point as last time
+		if (spawnPointNumber == lastSpawnPoint)
+		{
+			spawnPointNumber++;
+			// Wraps back to 0 when the increment reaches Length - 1.
+			if (spawnPointNumber >= spawnPoints.Length - 1)
+			{
+				spawnPointNumber = 0;
+			}
+		}
+		
+		
+		int spawnPlayerNumber = Random.Range (0, players.Length - 1);
+		
+		//don't spawn the same player skin as last time
+		if (spawnPlayerNumber == lastSpawnSkin)
+		{
+			spawnPlayerNumber++;
+			if (spawnPlayerNumber >= players.Length - 1)
+			{
+				spawnPlayerNumber = 0;
+			}
+		}		
+
+		
+		// Every spawned player gets the same fixed rotation.
+		Instantiate (players[spawnPlayerNumber], spawnPoints[spawnPointNumber].position, Quaternion.Euler (0, 90, -90));
+		
+		lastSpawnPoint = spawnPointNumber;
+		lastSpawnSkin = spawnPlayerNumber;
+
+	}
+	
+}
