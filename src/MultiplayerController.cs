@@ -82,6 +82,9 @@ public class MultiplayerController : MonoBehaviour {
 	}
 	
 	void SwitchStates() {
-
+		if(mState != MultiplayerState.EndGame) {
+			mState++;
+		}
+		timeTillNextState = 30.0f;
 	}
 }

@@ -9,9 +9,9 @@ public class YardsToGoSign : MonoBehaviour {
 	public GameObject checkpointParticlesPrefab;
 
     /// <summary>
-    /// Called by SendMessage with a float checkpoint value.
+    /// Called by SendMessage with the float checkpoint value, shown without decimals.
     /// </summary>
-    void SetLabels (int yardsLeft) {
+    void SetLabels (float yardsLeft) {
         leftLabel.text = yardsLeft.ToString("F0");
         rightLabel.text = yardsLeft.ToString("F0");
     }
