@@ -46,9 +46,11 @@ namespace UnityEngine
 			if(obj != null) { Engine.destroys.Add(new KeyValuePair<float, Object>(Time.time + t, obj)); }
 		}
 
-		public static Object FindObjectOfType(Type type)
+		public static Object FindObjectOfType(Type type) { return FindObjectsOfType(type).FirstOrDefault(); }
+
+		public static Object[] FindObjectsOfType(Type type)
 		{
-			return Engine.Active().SelectMany(go => go.components).FirstOrDefault(c => type.IsInstanceOfType(c));
+			return Engine.Active().SelectMany(go => go.components).Where(c => type.IsInstanceOfType(c)).ToArray();
 		}
 	}
 
@@ -79,10 +81,11 @@ namespace UnityEngine
 			}
 		}
 
+		/// <summary>Children first, so the object's own OnEnable finds them already active.</summary>
 		public void SetActiveRecursively(bool state)
 		{
-			active = state;
 			foreach(Transform child in transform.children.ToList()) { child.gameObject.SetActiveRecursively(state); }
+			active = state;
 		}
 
 		public T AddComponent<T>() where T : Component, new()
