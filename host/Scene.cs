@@ -425,19 +425,21 @@ public static class Scene {
 		GameObject highScores = Page("HighScorePage");
 		GameObject players = Page("PlayersPage");
 		
-		Label("LBL_Title", menu, "AR Football").gameObject.AddComponent<PositionByScreen>();
-		PositionByScreen title = menu.transform.FindChild("LBL_Title").GetComponent<PositionByScreen>();
+		// The header stays over every page; its home button hides the page, then shows the menu.
+		GameObject header = Page("Header");
+		PositionByScreen title = Label("LBL_Title", header, "AR Football").gameObject.AddComponent<PositionByScreen>();
 		title.setX = title.setY = true;
 		title.positionByY = 0.4f;
-		ResizeByScreen bar = Sprite("SPR_TitleBar", menu).gameObject.AddComponent<ResizeByScreen>();
+		ResizeByScreen bar = Sprite("SPR_TitleBar", header).gameObject.AddComponent<ResizeByScreen>();
 		bar.scaleWidth = true;
 		bar.percentWidth = 0.5f;
 		bar.widthPadding = 40;
+		Switch(Button("BTN_Home", header, null), Of(options, highScores, players), Of(menu)).showAfterSeconds = 0.5f;
 		
 		Switch(Button("BTN_RunningGame", menu, "StartRunningGame"), Of(menu), Of(running));
 		Switch(Button("BTN_PassingGame", menu, "StartPassingGame"), Of(menu), Of(passing));
 		Switch(Button("BTN_Options", menu, null), Of(menu), Of(options));
-		Switch(Button("BTN_HighScores", menu, null), Of(menu), Of(highScores)).showAfterSeconds = 0.5f;
+		Switch(Button("BTN_HighScores", menu, null), Of(menu), Of(highScores));
 		HideShow toPlayers = Switch(Button("BTN_Players", menu, null), Of(menu), Of(players));
 		toPlayers.showBeforeHide = true;
 		toPlayers.showAfterSeconds = 0.5f;
