@@ -332,8 +332,9 @@ public static class Scene {
 		
 		Obj("PassingCannon", level, new Vector3(55, 20, 0));
 		Box(Obj("Grass", level, new Vector3(-10, -1, 0)), 140, 2, 140, false, false);
-		Box(Obj("Wall_Near", level, new Vector3(-25, 10, -32)), 60, 40, 2, true, false);
-		Box(Obj("Wall_Far", level, new Vector3(-25, 10, 32)), 60, 40, 2, true, false);
+		// The walls that turn moving targets back let taps through, on the Ignore Raycast layer.
+		Box(Obj("Wall_Near", level, new Vector3(-25, 10, -32)), 60, 40, 2, true, false).layer = 2;
+		Box(Obj("Wall_Far", level, new Vector3(-25, 10, 32)), 60, 40, 2, true, false).layer = 2;
 		game.timerObjectCutoff = Obj("Timer_Cutoff", level).AddComponent<Renderer>();
 		game.extraTimerObjectCutoff = Obj("Timer_CutoffExtra", level).AddComponent<Renderer>();
 		GameObject box = Obj("PowerupSpawnBox", level, new Vector3(-25, 3, 0));

@@ -87,6 +87,18 @@ public class RunningTests : Play {
 	}
 	
 	[Fact]
+	public void AJumpInTimeClearsAWall() {
+		RunningGameController game = StartRunning();
+		Send(game, "Wall");
+		for(int frame = 0; frame < 300 && (game.obstacleList.Count == 0 || game.obstacleList[0].transform.position.x < -3); frame++) {
+			Do("wait 0.0333");
+		}
+		Do("tap 640 600", "wait 2");
+		Assert.Equal(4, game.downsLeft);
+		Assert.True(game.obstacleList[0].transform.position.x > 1);
+	}
+	
+	[Fact]
 	public void ObstaclesKeepToTheirLanesAndLeaveAtTheDespawner() {
 		RunningGameController game = StartRunning();
 		Send(game, "Wall_LEFT");

@@ -66,12 +66,12 @@ namespace UnityEngine
 		/// <summary>The same as Raycast against boxes grown by the radius.</summary>
 		public static bool SphereCast(Ray ray, float radius, out RaycastHit hit) { return Cast(ray, radius, out hit); }
 
-		/// <summary>The nearest box that the ray enters from outside.</summary>
+		/// <summary>The nearest box that the ray enters from outside, but on layer 2, Ignore Raycast.</summary>
 		static bool Cast(Ray ray, float radius, out RaycastHit hit)
 		{
 			hit = new RaycastHit();
 			float nearest = float.MaxValue;
-			foreach(Collider c in Colliders()) {
+			foreach(Collider c in Colliders().Where(c => c.gameObject.layer != 2)) {
 				Vector3 half = c.size / 2 + Vector3.one * radius, centre = c.transform.position;
 				float enter = float.MinValue, exit = float.MaxValue;
 				for(int axis = 0; axis < 3; axis++) {
