@@ -67,6 +67,8 @@ public class MenuTests : Play {
 		Do("wait 1");
 		Assert.Equal(yards, game.yardsLeft);
 		Assert.Equal(MainController.GameState.Pause, Main.cState);
+		Assert.True(Shown("SPR_WithDollarBill"));
+		Assert.False(Shown("SPR_NoDollarBill"));
 		Assert.True(Shown("LBL_HintPuzzle"));
 		Assert.False(Shown("LBL_HintDemoSheet"));
 		Do("click BTN_HintDemoSheet");

@@ -128,7 +128,7 @@ namespace UnityEngine
 			invokes.RemoveAll(i => i.owner == mb);
 		}
 
-		internal static MethodInfo Method(Type type, string name, bool anyArguments)
+		internal static MethodInfo Method(Type type, string name)
 		{
 			string key = type.FullName + "." + name;
 			MethodInfo found;
@@ -155,7 +155,7 @@ namespace UnityEngine
 
 		static void Call(MonoBehaviour mb, string name)
 		{
-			MethodInfo m = Method(mb.GetType(), name, false);
+			MethodInfo m = Method(mb.GetType(), name);
 			if(m == null) { return; }
 			object result = Invoke(mb, m, new object[m.GetParameters().Length]);
 			if(result is IEnumerator) { Start(mb, null, (IEnumerator)result); }

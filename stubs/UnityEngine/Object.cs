@@ -140,7 +140,7 @@ namespace UnityEngine
 			if(!inScene || !Engine.IsActive(this)) { return false; }
 			bool received = false;
 			foreach(MonoBehaviour mb in components.OfType<MonoBehaviour>().ToList()) {
-				MethodInfo m = Engine.Method(mb.GetType(), method, true);
+				MethodInfo m = Engine.Method(mb.GetType(), method);
 				if(m == null) { continue; }
 				received = true;
 				ParameterInfo[] ps = m.GetParameters();
@@ -210,7 +210,7 @@ namespace UnityEngine
 
 		public Coroutine StartCoroutine(string method, object value)
 		{
-			MethodInfo m = Engine.Method(GetType(), method, true);
+			MethodInfo m = Engine.Method(GetType(), method);
 			object routine = Engine.Invoke(this, m, m.GetParameters().Length == 1 ? new[] { value } : new object[0]);
 			return Engine.Start(this, method, routine as IEnumerator);
 		}
@@ -283,7 +283,6 @@ namespace UnityEngine
 		public Vector3 right { get { return rotation * Vector3.right; } }
 		public Vector3 up { get { return rotation * Vector3.up; } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
-		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
 		public Transform FindChild(string childName) { return children.FirstOrDefault(c => c.name == childName); }
 		public void LookAt(Transform target) { LookAt(target.position); }
