@@ -26,14 +26,9 @@ public class PassingTests : Play {
 	
 	/// <summary>A risen target of the list, not a penalty, with more than a second left; waits for one.</summary>
 	static GameObject Target(PassingGameController game) {
-		for(int frame = 0; frame < 60; frame++) {
-			GameObject fresh = game.targetList.FirstOrDefault(target => target.name.StartsWith("Target") && target.transform.position.y > 4.9f && target.GetComponent<PassingGameTarget>().resetTime > 1);
-			if(fresh != null) {
-				return fresh;
-			}
-			Do("wait 0.0333");
-		}
-		return null;
+		System.Func<GameObject> fresh = () => game.targetList.FirstOrDefault(target => target.name.StartsWith("Target") && target.transform.position.y > 4.9f && target.GetComponent<PassingGameTarget>().resetTime > 1);
+		Until(() => fresh() != null);
+		return fresh();
 	}
 	
 	static void Start(PassingGameController game) {

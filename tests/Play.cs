@@ -33,6 +33,13 @@ public abstract class Play : IDisposable {
 		}
 	}
 	
+	/// <summary>Runs frame by frame until the condition holds, for 10 s at most.</summary>
+	protected static void Until(Func<bool> condition) {
+		for(int frame = 0; frame < 300 && !condition(); frame++) {
+			Do("wait 0.0333");
+		}
+	}
+	
 	protected static string Text(string label) {
 		return GameObject.Find(label).GetComponent<UILabel>().text;
 	}

@@ -90,9 +90,7 @@ public class RunningTests : Play {
 	public void AJumpInTimeClearsAWall() {
 		RunningGameController game = StartRunning();
 		Send(game, "Wall");
-		for(int frame = 0; frame < 300 && (game.obstacleList.Count == 0 || game.obstacleList[0].transform.position.x < -3); frame++) {
-			Do("wait 0.0333");
-		}
+		Until(() => game.obstacleList.Count > 0 && game.obstacleList[0].transform.position.x >= -3);
 		Do("tap 640 600", "wait 2");
 		Assert.Equal(4, game.downsLeft);
 		Assert.True(game.obstacleList[0].transform.position.x > 1);
@@ -122,9 +120,7 @@ public class RunningTests : Play {
 		Do("release 1 160 360", "tap 640 360", "wait 3.2");
 		Send(game, "Water");
 		Animation runner = GameObject.Find("Runner").animation;
-		for(int frame = 0; frame < 300 && !runner.IsPlaying("falling_down"); frame++) {
-			Do("wait 0.0333");
-		}
+		Until(() => runner.IsPlaying("falling_down"));
 		Assert.True(runner.IsPlaying("falling_down"));
 		Do("wait 1.1");
 		Assert.True(runner.IsPlaying("run"));
