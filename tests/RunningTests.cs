@@ -203,16 +203,19 @@ public class RunningTests : Play {
 		Send(game, "Wall");
 		Do("wait 9");
 		Assert.Equal("BOB, it's your turn!\nPress Start to begin!", Text("LBL_Intermission"));
-		Do("click BTN_NextPlayer", "tap 640 360", "wait 3.2");
+		Do("click BTN_NextPlayer", "tap 640 360");
 		game.downsLeft = 1;
-		Do("wait 9");
+		game.yardsLeft = 90.5f;
+		Do("wait 0.1");
+		game.yardsLeft = 80;
+		Do("wait 12.5");
 		Assert.True(Shown("RunningResultsMulti"));
 		Assert.Equal("ANN", Text("LBL_RunningResultsMulti1"));
 		Assert.Equal("100", Text("LBL_RunningResultsMulti2"));
-		Assert.Equal("0", Text("LBL_RunningResultsMultiPlayer2_2"));
-		Assert.True(Badge("SPR_Player1Wins"));
-		Assert.False(Badge("SPR_Player2Wins"));
-		Assert.Equal("ANN", PlayerPrefs.GetString("RunningGameScorePlayer"));
+		Assert.Equal("200", Text("LBL_RunningResultsMultiPlayer2_2"));
+		Assert.False(Badge("SPR_Player1Wins"));
+		Assert.True(Badge("SPR_Player2Wins"));
+		Assert.Equal("BOB", PlayerPrefs.GetString("RunningGameScorePlayer"));
 	}
 	
 	[Fact]
