@@ -203,9 +203,9 @@ public class RunningTests : Play {
 		Send(game, "Wall");
 		Do("wait 9");
 		Assert.Equal("BOB, it's your turn!\nPress Start to begin!", Text("LBL_Intermission"));
-		Do("click BTN_NextPlayer", "tap 640 360");
+		Do("click BTN_NextPlayer", "tap 640 360", "wait 0.1");
 		game.downsLeft = 1;
-		game.yardsLeft = 90.5f;
+		game.yardsLeft = 89.5f;
 		Do("wait 0.1");
 		game.yardsLeft = 80;
 		Do("wait 12.5");
