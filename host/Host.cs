@@ -24,6 +24,7 @@ public static class Host {
 			return "";
 		}
 		string rest = line.Trim().Substring(words[0].Length).Trim();
+		Engine.RunStarts();
 		try {
 			switch(words[0]) {
 			case "click":

@@ -298,7 +298,8 @@ namespace UnityEngine
 			for(int frames = (int)Math.Round(seconds / Time.deltaTime); frames > 0; frames--) { Step(); }
 		}
 
-		static void RunStarts()
+		/// <summary>Every pending Start, as Unity runs them before a frame's input and Updates.</summary>
+		public static void RunStarts()
 		{
 			for(bool progress = true; progress; ) {
 				progress = false;
