@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 /// <summary>
 /// Builds the scene that the game's scripts expect, as a Unity scene and its prefabs would: every
