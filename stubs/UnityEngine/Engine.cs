@@ -156,8 +156,13 @@ namespace UnityEngine
 		static void Call(MonoBehaviour mb, string name)
 		{
 			MethodInfo m = Method(mb.GetType(), name);
-			if(m == null) { return; }
-			object result = Invoke(mb, m, new object[m.GetParameters().Length]);
+			if(m != null) { Call(mb, m, new object[m.GetParameters().Length]); }
+		}
+
+		/// <summary>A method that returns IEnumerator starts as a coroutine, as Unity does with messages.</summary>
+		internal static void Call(MonoBehaviour mb, MethodInfo m, object[] args)
+		{
+			object result = Invoke(mb, m, args);
 			if(result is IEnumerator) { Start(mb, null, (IEnumerator)result); }
 		}
 

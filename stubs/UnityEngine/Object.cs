@@ -148,8 +148,7 @@ namespace UnityEngine
 					Debug.LogError("Failed to call function " + method + " of class " + mb.GetType().Name + ": the argument is a " + value.GetType().Name + ", not a " + ps[0].ParameterType.Name);
 					continue;
 				}
-				object result = Engine.Invoke(mb, m, ps.Length == 1 ? new[] { value } : new object[0]);
-				if(result is IEnumerator) { mb.StartCoroutine((IEnumerator)result); }
+				Engine.Call(mb, m, ps.Length == 1 ? new[] { value } : new object[0]);
 			}
 			return received;
 		}
