@@ -20,8 +20,14 @@ public class PassingTests : Play {
 		if(aim.GetComponent<PassingPlayer>() != null) {
 			aim.GetComponent<PassingPlayer>().runSpeed = 0;
 		}
+		Tap(aim);
+		Do("wait 1.2");
+	}
+	
+	/// <summary>Taps where the object shows on the screen.</summary>
+	static void Tap(GameObject aim) {
 		Vector3 at = Camera.main.WorldToScreenPoint(aim.transform.position);
-		Do("tap " + at.x.ToString("F0") + " " + at.y.ToString("F0"), "wait 1.2");
+		Do("tap " + at.x.ToString("F0") + " " + at.y.ToString("F0"));
 	}
 	
 	/// <summary>A risen target of the list, not a penalty, with more than a second left; waits for one.</summary>
@@ -31,7 +37,7 @@ public class PassingTests : Play {
 		return fresh();
 	}
 	
-	static void Start(PassingGameController game) {
+	static void HitStartingTarget() {
 		Throw(GameObject.Find("StartingTarget"));
 		Do("wait 0.5");
 	}
@@ -60,7 +66,7 @@ public class PassingTests : Play {
 	[Fact]
 	public void TargetsNotHitInTimeSinkAndAreReplacedAndMovingOnesTurnBackAtTheWalls() {
 		PassingGameController game = StartPassing();
-		Start(game);
+		HitStartingTarget();
 		GameObject first = game.targetList[0];
 		Do("wait 2");
 		Assert.DoesNotContain(first, game.targetList);
@@ -84,7 +90,7 @@ public class PassingTests : Play {
 	[Fact]
 	public void ThreeHitsInARowSetTheMultiplierTo8AndSwitchTheMusicUntilABallLandsOnTheGrass() {
 		PassingGameController game = StartPassing();
-		Start(game);
+		HitStartingTarget();
 		Throw(Target(game));
 		Assert.Equal(1, game.scoreMultiplier);
 		Throw(Target(game));
@@ -101,7 +107,7 @@ public class PassingTests : Play {
 	[Fact]
 	public void APenaltyTargetEndsTheStreakAndCosts5Seconds() {
 		PassingGameController game = StartPassing();
-		Start(game);
+		HitStartingTarget();
 		game.SpawnTarget();
 		while(!game.targetList.Last().name.StartsWith("Penalty")) {
 			game.SpawnTarget();
@@ -118,7 +124,7 @@ public class PassingTests : Play {
 	[Fact]
 	public void APowerupComesEvery5SecondsOnFreeGroundAndABallIntoItScoresAndGivesItsPower() {
 		PassingGameController game = StartPassing();
-		Start(game);
+		HitStartingTarget();
 		Do("wait 4.4");
 		Powerup powerup = (Powerup)Object.FindObjectOfType(typeof(Powerup));
 		Assert.True(powerup != null);
@@ -137,11 +143,9 @@ public class PassingTests : Play {
 	[Fact]
 	public void ALaserHitsTheTappedTargetAtOnceAndABlastHitsEveryTarget() {
 		PassingGameController game = StartPassing();
-		Start(game);
+		HitStartingTarget();
 		game.GetPowerup(Powerup.PowerupType.LaserAmmo);
-		GameObject target = Target(game);
-		Vector3 at = Camera.main.WorldToScreenPoint(target.transform.position);
-		Do("tap " + at.x.ToString("F0") + " " + at.y.ToString("F0"));
+		Tap(Target(game));
 		Assert.Equal(200, game.score);
 		Assert.Equal(9, game.lasersLeft);
 		game.lasersLeft = 0;
@@ -156,7 +160,7 @@ public class PassingTests : Play {
 	[Fact]
 	public void Every10SecondsAPlayerRunsOnFromASideAndABallThatReachesItScores() {
 		PassingGameController game = StartPassing();
-		Start(game);
+		HitStartingTarget();
 		Do("wait 9.5");
 		PassingPlayer player = (PassingPlayer)Object.FindObjectOfType(typeof(PassingPlayer));
 		Assert.Contains(player.gameObject, game.targetList);
@@ -172,7 +176,7 @@ public class PassingTests : Play {
 	[Fact]
 	public void ALaserOrABlastThatReachesARunningPlayerScoresItToo() {
 		PassingGameController game = StartPassing();
-		Start(game);
+		HitStartingTarget();
 		Do("wait 9.5");
 		PassingPlayer player = (PassingPlayer)Object.FindObjectOfType(typeof(PassingPlayer));
 		game.GetPowerup(Powerup.PowerupType.ExplodingAmmo);
@@ -186,7 +190,7 @@ public class PassingTests : Play {
 	public void TheDialsAndVoiceFollowTheClockAndAtZeroOnePlayerSeesTheResults() {
 		Do("name 1 ann");
 		PassingGameController game = StartPassing();
-		Start(game);
+		HitStartingTarget();
 		Material dial = game.timerObjectCutoff.material;
 		Do("wait 15");
 		Assert.Equal(1 - game.timeLeft / 60, dial.GetFloat("_Cutoff"), 2);
@@ -214,7 +218,7 @@ public class PassingTests : Play {
 	public void WithTwoPlayersPlayer2Gets60SecondsAndTheResultsNameTheWinner() {
 		Do("name 1 ann", "name 2 bob");
 		PassingGameController game = StartPassing();
-		Start(game);
+		HitStartingTarget();
 		Do("wait 60");
 		Assert.Equal("BOB, it's your turn!\nPress Start to begin!", Text("LBL_Intermission"));
 		Do("click BTN_NextPlayer", "wait 0.1");
@@ -232,7 +236,7 @@ public class PassingTests : Play {
 	[Fact]
 	public void TheScoreCountsUpInStepsSizedToTheGapAndTheMeterIsPushedBackIntoItsBand() {
 		PassingGameController game = StartPassing();
-		Start(game);
+		HitStartingTarget();
 		game.GetPoints(2500);
 		Do("wait 0.0333");
 		Assert.Equal("Score: 1,101", Text("LBL_ScoreValue"));
@@ -249,7 +253,7 @@ public class PassingTests : Play {
 	[Fact]
 	public void TimeOverAMinuteShowsOnTheExtraDialAndConsecutiveTargetsTakeOtherRows() {
 		PassingGameController game = StartPassing();
-		Start(game);
+		HitStartingTarget();
 		game.ChangeTime(15);
 		Do("wait 0.0333");
 		Assert.Equal(0.99f, game.timerObjectCutoff.material.GetFloat("_Cutoff"), 3);
