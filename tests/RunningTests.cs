@@ -113,11 +113,14 @@ public class RunningTests : Play {
 		RunningGameController game = StartRunning();
 		Send(game, "Hole");
 		Do("wait 2");
-		Meet(game);
+		Transform hole = game.obstacleList[0].transform;
+		hole.position = new Vector3(hole.position.x, hole.position.y, 0);
 		Do("wait 7.5");
 		Assert.Equal(3, game.downsLeft);
 		Assert.True(Runner.position.y < -10);
-		Do("release 1 160 360", "tap 640 360", "wait 3.2");
+		Do("tap 640 360", "wait 3.2");
+		Assert.Equal(3, game.downsLeft);
+		Assert.Equal(0, Runner.position.y, 3);
 		Send(game, "Water");
 		Animation runner = GameObject.Find("Runner").animation;
 		Until(() => runner.IsPlaying("falling_down"));

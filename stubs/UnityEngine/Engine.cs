@@ -263,9 +263,10 @@ namespace UnityEngine
 			return value;
 		}
 
-		/// <summary>One frame at 30 a second.</summary>
+		/// <summary>One frame at 30 a second; a Destroy made between frames, during a command, is carried out first, as at the end of the frame that took that input.</summary>
 		public static void Step()
 		{
+			Destroys();
 			Time.frameCount++;
 			Time.time += Time.deltaTime;
 			RunStarts();
@@ -289,6 +290,11 @@ namespace UnityEngine
 				Animation anim = go.animation;
 				if(anim != null && anim.enabled) { anim.Advance(Time.deltaTime); }
 			}
+			Destroys();
+		}
+
+		static void Destroys()
+		{
 			foreach(KeyValuePair<float, Object> d in destroys.ToList()) {
 				if(d.Key <= Time.time + 1e-4f) {
 					destroys.Remove(d);
