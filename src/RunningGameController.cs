@@ -211,8 +211,11 @@ public class RunningGameController : MonoBehaviour
 				//Show player 2 results and count down
 				MainController.instance.SwapScreen.SetActiveRecursively(true);
 			}
-			// Clears the score after QuitToMenu has read it, so player 2 starts from zero.
+			// Clears the score and the shown score after QuitToMenu has read it, so player 2 starts
+			// from zero.
 			score = 0;
+			catchupScore = 0;
+			touchdownsLabel.text = catchupScore.ToString("0000000");
 		} else if(cState == RunningState.Switch){
 			down1Icon.enabled = true;
 			down2Icon.enabled = true;

@@ -207,6 +207,7 @@ public class RunningTests : Play {
 		Do("wait 9");
 		Assert.Equal("BOB, it's your turn!\nPress Start to begin!", Text("LBL_Intermission"));
 		Do("click BTN_NextPlayer", "tap 640 360", "wait 0.1");
+		Assert.Equal("0000000", Text("LBL_ScoreValue"));
 		game.downsLeft = 1;
 		game.yardsLeft = 89.5f;
 		Do("wait 0.1");
