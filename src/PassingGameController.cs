@@ -251,6 +251,7 @@ public class PassingGameController : MonoBehaviour {
 		{
 			rockstarCatchupPercentage = rockstarPercentage;
 		}
+		rockstarFillMeter.material.SetFloat("_Cutoff", 1 - (rockstarCatchupPercentage / 100f));
 		
 		nextPlayer -= Time.deltaTime;
 		if(nextPlayer <= 0)
@@ -288,7 +289,7 @@ public class PassingGameController : MonoBehaviour {
 			// The voice countdown plays once per whole second from 10 down to 1; index 0 is kept
 			// for the end-of-round sound in ChangeStates, so countdownVoiceNumbers needs at least
 			// 11 entries.
-			if(lastSecond <= 10 && lastSecond != 0)
+			if(lastSecond <= 10 && lastSecond > 0)
 			{
 				NGUITools.PlaySound(countdownVoiceNumbers[lastSecond]);
 			}

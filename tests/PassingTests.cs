@@ -91,6 +91,12 @@ public class PassingTests : Play {
 	public void ThreeHitsInARowSetTheMultiplierTo8AndSwitchTheMusicUntilABallLandsOnTheGrass() {
 		PassingGameController game = StartPassing();
 		HitStartingTarget();
+		Material meter = GameObject.Find("FillMeter").renderer.material;
+		Do("wait 2");
+		float cutoff = meter.GetFloat("_Cutoff");
+		Assert.Equal(1 - game.rockstarPercentage / 100, cutoff, 3);
+		Do("wait 1");
+		Assert.True(meter.GetFloat("_Cutoff") > cutoff);
 		Throw(Target(game));
 		Assert.Equal(1, game.scoreMultiplier);
 		Throw(Target(game));
@@ -221,6 +227,7 @@ public class PassingTests : Play {
 		HitStartingTarget();
 		Do("wait 60");
 		Assert.Equal("BOB, it's your turn!\nPress Start to begin!", Text("LBL_Intermission"));
+		Assert.DoesNotContain("error", Errors("wait 5"));
 		Do("click BTN_NextPlayer", "wait 0.1");
 		Assert.Equal(0, game.score);
 		Assert.True(game.timeLeft > 59.8f);

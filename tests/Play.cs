@@ -33,6 +33,19 @@ public abstract class Play : IDisposable {
 		}
 	}
 	
+	/// <summary>What the commands write to standard error, where the scripts' errors go.</summary>
+	protected static string Errors(params string[] commands) {
+		StringWriter errors = new StringWriter();
+		TextWriter console = Console.Error;
+		Console.SetError(errors);
+		try {
+			Do(commands);
+		} finally {
+			Console.SetError(console);
+		}
+		return errors.ToString();
+	}
+	
 	/// <summary>Runs frame by frame until the condition holds, for 10 s at most.</summary>
 	protected static void Until(Func<bool> condition) {
 		for(int frame = 0; frame < 300 && !condition(); frame++) {
