@@ -177,6 +177,9 @@ public class PassingTests : Play {
 		Assert.DoesNotContain(player.gameObject, game.targetList);
 		Do("wait 0.2");
 		Assert.True(player == null);
+		Transform ball = GameObject.Find("PassingFootball(Clone)").transform;
+		Do("wait 20");
+		Assert.True(ball.position.y > -2);
 	}
 	
 	[Fact]

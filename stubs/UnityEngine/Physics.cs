@@ -95,7 +95,10 @@ namespace UnityEngine
 
 		static float Axis(Vector3 v, int axis) { return axis == 0 ? v.x : axis == 1 ? v.y : v.z; }
 
-		/// <summary>Moves the bodies in steps short enough that none passes through a box, with contacts after each.</summary>
+		/// <summary>
+		/// Moves the bodies in steps short enough that none passes through a box, with contacts after each; a body
+		/// that touches a box that is not a trigger stops there.
+		/// </summary>
 		internal static void Step(float dt)
 		{
 			List<Rigidbody> bodies = Engine.Active().Select(go => go.rigidbody).Where(b => b != null && !b.isKinematic).ToList();
@@ -104,6 +107,10 @@ namespace UnityEngine
 			float h = dt / steps;
 			for(int i = 0; i < steps; i++) {
 				foreach(Rigidbody b in bodies) {
+					if(touching.Any(pair => (pair.Item1 == b.collider || pair.Item2 == b.collider) && !pair.Item1.isTrigger && !pair.Item2.isTrigger)) {
+						b.velocity = Vector3.zero;
+						continue;
+					}
 					Vector3 g = b.useGravity ? gravity : Vector3.zero;
 					b.transform.position += b.velocity * h + g * (h * h / 2);
 					b.velocity += g * h;
