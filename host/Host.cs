@@ -61,6 +61,10 @@ public static class Host {
 					MainController.instance.TrackerLost(marker);
 				}
 				return "";
+			case "look":
+				// The phone turns, not moves: the AR camera looks along the ray through that pixel.
+				Camera.main.transform.rotation = Quaternion.LookRotation(Camera.main.ScreenPointToRay(Point(rest)).direction);
+				return "";
 			case "wait":
 				Engine.Run(float.Parse(rest, CultureInfo.InvariantCulture));
 				return "";

@@ -132,6 +132,10 @@ public class MenuTests : Play {
 		Vector3 flight = GameObject.Find("PassingFootball(Clone)").rigidbody.velocity;
 		Assert.Equal(0, flight.z, 3);
 		Assert.True(flight.x < 0);
+		Do("wait 2");
+		Vector3 start = Camera.main.WorldToScreenPoint(GameObject.Find("StartingTarget").transform.position);
+		Do("look " + start.x.ToString("F0") + " " + start.y.ToString("F0"), "tap 1200 700", "wait 1.2");
+		Assert.Equal(100, PassingGameController.instance.score);
 	}
 	
 	[Fact]
