@@ -334,7 +334,7 @@ public static class Scene {
 		// The walls that turn moving targets back let taps through, on the Ignore Raycast layer.
 		Box(Obj("Wall_Near", level, new Vector3(-25, 10, -32)), 60, 40, 2, true, false).layer = 2;
 		Box(Obj("Wall_Far", level, new Vector3(-25, 10, 32)), 60, 40, 2, true, false).layer = 2;
-		game.timerObjectCutoff = Obj("Timer_Cutoff", level).AddComponent<Renderer>();
+		Obj("Timer_Cutoff", level).AddComponent<Renderer>();
 		game.extraTimerObjectCutoff = Obj("Timer_CutoffExtra", level).AddComponent<Renderer>();
 		GameObject box = Obj("PowerupSpawnBox", level, new Vector3(-25, 3, 0));
 		box.transform.localScale = new Vector3(30, 0, 40);

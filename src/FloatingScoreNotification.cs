@@ -36,7 +36,7 @@ public class FloatingScoreNotification : MonoBehaviour {
 	void Update () {
 		
 		transform.LookAt(Camera.main.transform.position);
-		transform.rotation = Quaternion.Euler(transform.rotation.x, 0.0f, transform.rotation.z);
+		transform.rotation = Quaternion.Euler(transform.eulerAngles.x, 0.0f, transform.eulerAngles.z);
 		
 	}
 }

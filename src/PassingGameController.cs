@@ -88,8 +88,6 @@ public class PassingGameController : MonoBehaviour {
 		rockstarParticles.SetActiveRecursively(false);
 		
 		ammoChanger = GameObject.Find("AmmoChanger");
-		timerObjectCutoff = GameObject.Find("Timer_Cutoff").renderer;
-		extraTimerObjectCutoff = GameObject.Find("Timer_CutoffExtra").renderer;
 		scoreLabel = GameObject.Find("LBL_ScoreValue").GetComponent<UILabel>();
 		
 		rockstarFillMeter = GameObject.Find("FillMeter").renderer;
@@ -114,6 +112,8 @@ public class PassingGameController : MonoBehaviour {
 		FingerGestures.OnTap += OnTap;		
 		
 		passingCannon = GameObject.Find("PassingCannon");
+		timerObjectCutoff = GameObject.Find("Timer_Cutoff").renderer;
+		extraTimerObjectCutoff = GameObject.Find("Timer_CutoffExtra").renderer;
 		
 		timerObjectCutoff.material.SetFloat("_Cutoff",1);
 		extraTimerObjectCutoff.material.SetFloat("_Cutoff",1);
@@ -138,15 +138,19 @@ public class PassingGameController : MonoBehaviour {
 		if(MainController.instance.cState == MainController.GameState.Play)
 		{
 			RaycastHit rayHit;
+			bool rayHitSomething;
 			if(!Options.instance.reticleFireMode)
 			{
-				Physics.Raycast(UnityEngine.Camera.main.ScreenPointToRay(new Vector3(_fingerPos.x,_fingerPos.y,0)), out rayHit);
+				rayHitSomething = Physics.Raycast(UnityEngine.Camera.main.ScreenPointToRay(new Vector3(_fingerPos.x,_fingerPos.y,0)), out rayHit);
 			}
 			else
 			{
-				Physics.Raycast(new Ray(UnityEngine.Camera.main.transform.position,UnityEngine.Camera.main.transform.forward), out rayHit);
+				rayHitSomething = Physics.Raycast(new Ray(UnityEngine.Camera.main.transform.position,UnityEngine.Camera.main.transform.forward), out rayHit);
 			}
-			FireProjectile(rayHit);
+			if(rayHitSomething)
+			{
+				FireProjectile(rayHit);
+			}
 		}
 	}
 	#endregion
@@ -390,8 +394,9 @@ public class PassingGameController : MonoBehaviour {
 		else if(cState == PassingState.Switch)
 		{
 			// Player 2 starts on a full 60 seconds regardless of the starting timeLeft used for
-			// player 1.
+			// player 1, and his time played counts from there.
 			timeLeft = 60f;
+			player2TimePlayed = timeLeft;
 			score = 0;
 			gameIsOver = false;
 			

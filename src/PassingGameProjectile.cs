@@ -147,8 +147,8 @@ public class PassingGameProjectile : MonoBehaviour {
 		dir = (Quaternion.AngleAxis(angle,cross)) * dir;
 		
 		if(float.IsNaN(Vz)) {
-			// Retries 30 degrees steeper, so -20 becomes 10 and then 40.
-			return ArcVelocity(startPosition, endPosition, angle+30);
+			// Retries 30 degrees steeper, so -20 becomes 10, 40 and 70; from 70 on, halfway to 90.
+			return ArcVelocity(startPosition, endPosition, (angle < 60) ? angle+30 : (angle+90)/2);
 		}
 		else {
 			return dir.normalized * Vz;

@@ -112,9 +112,7 @@ public class PassingGameTarget : MonoBehaviour {
 			PassingGameController.instance.firstTargetHit = true;
 		}
 		
-		// The upper bound of Random.Range for ints is exclusive, so the last particle prefab is
-		// never picked.
-		Destroy(Instantiate(hitEffectParticles[Random.Range(0, hitEffectParticles.Length-1)], hitParticlesSpawnPoint.position, Quaternion.identity), 2);
+		Destroy(Instantiate(hitEffectParticles[Random.Range(0, hitEffectParticles.Length)], hitParticlesSpawnPoint.position, Quaternion.identity), 2);
 		animation.Play();
 		if(hitAudio != null) {
 			NGUITools.PlaySound(hitAudio);

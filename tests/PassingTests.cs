@@ -7,7 +7,7 @@ public class PassingTests : Play {
 	
 	/// <summary>A passing game with the marker tracked and the starting target risen.</summary>
 	static PassingGameController StartPassing() {
-		Do("click BTN_PassingGame", "click BTN_PlayPassing", "marker found", "wait 1");
+		Assert.Equal("", Errors("click BTN_PassingGame", "click BTN_PlayPassing", "marker found", "wait 1"));
 		return PassingGameController.instance;
 	}
 	
@@ -56,6 +56,10 @@ public class PassingTests : Play {
 		Throw(target);
 		Assert.Equal(200, game.score);
 		Assert.Equal("100", Text("LBL_Notification"));
+		Transform notification = GameObject.Find("PassingNotification(Clone)").transform;
+		Assert.Equal(Quaternion.LookRotation(Camera.main.transform.position - notification.position).eulerAngles.x, notification.eulerAngles.x, 1);
+		Do("tap 640 700");
+		Assert.False(Shown("PassingFootball(Clone)"));
 		Do("wait 0.2");
 		Assert.DoesNotContain(target, game.targetList);
 		Assert.True(game.targetList.Count >= 3);
