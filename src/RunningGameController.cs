@@ -224,6 +224,9 @@ public class RunningGameController : MonoBehaviour
 				Destroy(obs);
 			}
 			obstacleList = new List<GameObject>();
+			// Player 1's power-ups stay with player 1.
+			hasShield = false;
+			hasGravBoots = false;
 			//Start Player 2
 			//Wait for first tap
 			cState = RunningState.Player2Running;
@@ -419,6 +422,9 @@ public class RunningGameController : MonoBehaviour
 	/// </summary>
 	void LoseDown(){
 		downsLeft -= 1;
+		// A down lost near the goal also ends its touchdown run and lifts its spawn block.
+		StopCoroutine("TouchdownAnimation");
+		dontSpawnObjects = false;
 		if(cState == RunningState.Player1Running){
 			downsUsed++;
 		} else {

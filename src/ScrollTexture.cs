@@ -11,6 +11,7 @@ public class ScrollTexture : MonoBehaviour
 	
 	
 	private Vector2 initialScrollDirection;
+	private float textureScale = 3.0f;
 	private bool isScrolling = true;
 	
 	// Use this for initialization
@@ -46,8 +47,8 @@ public class ScrollTexture : MonoBehaviour
 	void StartScrolling ()
 	{
 		
-		// The restart speed is the stored speed times the current game speed.
-		scrollDirection = initialScrollDirection * RunningGameController.instance.gameSpeed;
+		// The restart speed is the stored speed times the current game speed and texture scale.
+		scrollDirection = initialScrollDirection * RunningGameController.instance.gameSpeed * (textureScale/3.0f);
 		isScrolling = true;		
 		
 	}
@@ -58,6 +59,7 @@ public class ScrollTexture : MonoBehaviour
 		gameObject.renderer.material.SetTexture ("_MainTex", _texture);
 		gameObject.renderer.material.SetTextureOffset ("_MainTex", Vector2.zero);
 		gameObject.renderer.material.SetTextureScale ("_MainTex", new Vector2 (_scale, 1.0f));
+		textureScale = _scale;
 		// Scale 3 keeps the base speed; scale 6 doubles it, e.g. initial 0.01 times game speed 1
 		// times 6/3 gives 0.02 per frame.
 		scrollDirection = initialScrollDirection * RunningGameController.instance.gameSpeed * (_scale/3.0f); //3.0f is the 'default'

@@ -223,6 +223,19 @@ public class RunningTests : Play {
 	}
 	
 	[Fact]
+	public void Player1sLastDownLostNearTheGoalLeavesPlayer2TheRandomObstacles() {
+		Do("name 1 ann", "name 2 bob");
+		RunningGameController game = StartRunning();
+		game.downsLeft = 1;
+		game.yardsLeft = 4.9f;
+		Do("wait 0.1");
+		game.PlayerHit(game.obstacles.First(prefab => prefab.name == "Wall"));
+		Do("wait 1.1", "click BTN_NextPlayer", "tap 640 360", "wait 10");
+		Assert.DoesNotContain(game.obstacleList, obstacle => obstacle.name == "Endzone(Clone)");
+		Assert.NotEmpty(game.obstacleList);
+	}
+	
+	[Fact]
 	public void TiedPlayersBothGetTheBadgeAndSaveNoScoreRecord() {
 		Do("name 1 ann", "name 2 bob");
 		RunningGameController game = StartRunning();
