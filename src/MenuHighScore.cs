@@ -32,7 +32,7 @@ public class MenuHighScore : MonoBehaviour {
 		PassingGameScore.text = PlayerPrefs.GetInt("PassingGameScore", 0).ToString("n0");
 		PassingGameScorePlayer.text = PlayerPrefs.GetString("PassingGameScorePlayer", "Top Dog");
 		// Stored seconds are shown as m:ss, e.g. 125 s gives "2:05".
-		PassingGameTime.text = Mathf.Floor(PlayerPrefs.GetFloat("PassingGameTime", 0.0f) / 60.0f).ToString() + ":" + (PlayerPrefs.GetFloat("PassingGameTime", 0.0f) % 60.0f).ToString("00");
+		PassingGameTime.text = Mathf.Floor(PlayerPrefs.GetFloat("PassingGameTime", 0.0f) / 60.0f).ToString() + ":" + Mathf.Floor(PlayerPrefs.GetFloat("PassingGameTime", 0.0f) % 60.0f).ToString("00");
 		PassingGameTimePlayer.text = PlayerPrefs.GetString("PassingGameTimePlayer", "Top Dog");
 		PassingGamePowerups.text = PlayerPrefs.GetInt("PassingGamePowerups", 0).ToString();
 		PassingGamePowerupsPlayer.text = PlayerPrefs.GetString("PassingGamePowerupsPlayer", "Top Dog");

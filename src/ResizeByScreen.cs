@@ -100,6 +100,17 @@ public class ResizeByScreen : MonoBehaviour
 		
 		}
 		
+		else if (scaleHeightByWidth)
+		{
+		
+			if (transform.localScale.z != Screen.width * scaleFactor * percentWidth - widthPadding)
+			{
+				ResizeMe ();
+				return;
+			}
+		
+		}
+		
 	}
 	
 	void ResizeMe ()

@@ -39,29 +39,27 @@ public class SpawnPlayersFromPoints : MonoBehaviour
 		
 		spawnTimer = Random.Range (3.5f, 5.5f);
 		
-		// The int Random.Range excludes its upper bound, so with Length - 1 the last point is
-		// never chosen; for 4 points, only 0 to 2 are possible.
-		int spawnPointNumber = Random.Range (0, spawnPoints.Length - 1);
+		int spawnPointNumber = Random.Range (0, spawnPoints.Length);
 
 		//don't spawn from the same point as last time
 		if (spawnPointNumber == lastSpawnPoint)
 		{
 			spawnPointNumber++;
-			// Wraps back to 0 when the increment reaches Length - 1.
-			if (spawnPointNumber >= spawnPoints.Length - 1)
+			// Wraps back to 0 when the increment passes the last point.
+			if (spawnPointNumber >= spawnPoints.Length)
 			{
 				spawnPointNumber = 0;
 			}
 		}
 		
 		
-		int spawnPlayerNumber = Random.Range (0, players.Length - 1);
+		int spawnPlayerNumber = Random.Range (0, players.Length);
 		
 		//don't spawn the same player skin as last time
 		if (spawnPlayerNumber == lastSpawnSkin)
 		{
 			spawnPlayerNumber++;
-			if (spawnPlayerNumber >= players.Length - 1)
+			if (spawnPlayerNumber >= players.Length)
 			{
 				spawnPlayerNumber = 0;
 			}

@@ -212,6 +212,11 @@ public class MenuTests : Play {
 		try {
 			Do("wait 0.1");
 			Assert.Equal(760, GameObject.Find("SPR_TitleBar").transform.localScale.x, 3);
+			ResizeByScreen bar = GameObject.Find("SPR_TitleBar").GetComponent<ResizeByScreen>();
+			bar.scaleWidth = false;
+			bar.scaleHeightByWidth = true;
+			Do("wait 0.1");
+			Assert.Equal(760, bar.transform.localScale.z, 3);
 		} finally {
 			Screen.width = 1280;
 		}
@@ -242,6 +247,10 @@ public class MenuTests : Play {
 		Assert.Equal(2, crowd.Length);
 		Assert.NotEqual(crowd[0].position, crowd[1].position);
 		Assert.NotEqual(crowd[0].name, crowd[1].name);
+		Do("wait 60");
+		crowd = UnityEngine.Object.FindObjectsOfType(typeof(Transform)).Cast<Transform>().Where(t => t.name.StartsWith("MenuPlayer")).ToArray();
+		Assert.Equal(4, crowd.Select(player => player.position).Distinct().Count());
+		Assert.Equal(3, crowd.Select(player => player.name).Distinct().Count());
 		StartRunning();
 		ScrollTexture scroll = GameObject.Find("Treadmill").GetComponent<ScrollTexture>();
 		Texture night = new Texture();
