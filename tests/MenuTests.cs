@@ -242,13 +242,14 @@ public class MenuTests : Play {
 	
 	[Fact]
 	public void MenuPlayersAppearAtChangingPointsAndLooksAndASwappedFieldTextureScalesItsScrolling() {
+		System.Func<Transform[]> players = () => UnityEngine.Object.FindObjectsOfType(typeof(Transform)).Cast<Transform>().Where(t => t.name.StartsWith("MenuPlayer")).ToArray();
 		Do("wait 8.7");
-		Transform[] crowd = UnityEngine.Object.FindObjectsOfType(typeof(Transform)).Cast<Transform>().Where(t => t.name.StartsWith("MenuPlayer")).ToArray();
+		Transform[] crowd = players();
 		Assert.Equal(2, crowd.Length);
 		Assert.NotEqual(crowd[0].position, crowd[1].position);
 		Assert.NotEqual(crowd[0].name, crowd[1].name);
 		Do("wait 60");
-		crowd = UnityEngine.Object.FindObjectsOfType(typeof(Transform)).Cast<Transform>().Where(t => t.name.StartsWith("MenuPlayer")).ToArray();
+		crowd = players();
 		Assert.Equal(4, crowd.Select(player => player.position).Distinct().Count());
 		Assert.Equal(3, crowd.Select(player => player.name).Distinct().Count());
 		StartRunning();
