@@ -21,7 +21,7 @@ public class ActivateObjectOnRunnerPowerup : MonoBehaviour {
 	}
 	
 	private void Update() {
-		if(RunningGameController.instance.hasShield && (int)powerupType == (int)ActivePowerupType.Shield) {
+		if(RunningGameController.instance.hasShield && powerupType == ActivePowerupType.Shield) {
 			if(!powerupIsActive) {
 				activateWhilePowerup.SetActiveRecursively(true);
 				// Stops a pending AnimateObjectOut so it cannot hide the object after the powerup
@@ -34,7 +34,7 @@ public class ActivateObjectOnRunnerPowerup : MonoBehaviour {
 			}
 		}
 		
-		else if(!RunningGameController.instance.hasShield && (int)powerupType == (int)ActivePowerupType.Shield && powerupIsActive) {
+		else if(!RunningGameController.instance.hasShield && powerupType == ActivePowerupType.Shield && powerupIsActive) {
 			StartCoroutine("AnimateObjectOut");
 			powerupIsActive = false;
 		}

@@ -72,7 +72,7 @@ public class Powerup : MonoBehaviour {
 			PassingGameController.instance.targetList.Remove(gameObject);
 			PassingGameController.instance.GetPoints(500);
 			GameObject newNotification = Instantiate(notificationPrefab, gameObject.transform.position, Quaternion.identity) as GameObject;
-			if((int)powerupType == (int)PowerupType.ExtraTime) {
+			if(powerupType == PowerupType.ExtraTime) {
 				newNotification.SendMessage("SetText", "Bonus Time!\n+10 seconds", SendMessageOptions.DontRequireReceiver);
 			}
 			if(powerupType == PowerupType.LaserAmmo) {
