@@ -141,11 +141,11 @@ public class PassingGameController : MonoBehaviour {
 			bool rayHitSomething;
 			if(!Options.instance.reticleFireMode)
 			{
-				rayHitSomething = Physics.Raycast(UnityEngine.Camera.main.ScreenPointToRay(new Vector3(_fingerPos.x,_fingerPos.y,0)), out rayHit);
+				rayHitSomething = Physics.Raycast(Camera.main.ScreenPointToRay(new Vector3(_fingerPos.x,_fingerPos.y,0)), out rayHit);
 			}
 			else
 			{
-				rayHitSomething = Physics.Raycast(new Ray(UnityEngine.Camera.main.transform.position,UnityEngine.Camera.main.transform.forward), out rayHit);
+				rayHitSomething = Physics.Raycast(new Ray(Camera.main.transform.position,Camera.main.transform.forward), out rayHit);
 			}
 			if(rayHitSomething)
 			{
@@ -277,7 +277,7 @@ public class PassingGameController : MonoBehaviour {
 			
 			lastPlayerSpawnPoint = spawnPoint;
 			
-			GameObject newPlayer = (GameObject)Instantiate(playerPrefab,new Vector3(playerSpawnPoints[spawnPoint].transform.position.x,playerSpawnPoints[spawnPoint].transform.position.y,playerSpawnPoints[spawnPoint].transform.position.z),Quaternion.identity);
+			GameObject newPlayer = (GameObject)Instantiate(playerPrefab,playerSpawnPoints[spawnPoint].transform.position,Quaternion.identity);
 			// Spawn points are told apart only by name: any point whose name contains "RIGHT"
 			// flips the new player's direction.
 			if(playerSpawnPoints[spawnPoint].name.ToUpper().Contains("RIGHT"))
