@@ -575,7 +575,7 @@ public class RunningGameController : MonoBehaviour
 		yield return new WaitForSeconds(5 - ((gameSpeed-1)/1.5f)*3);
 		//endzone
 		toSpawn = endzoneObject;
-		spawnedObstacle = Instantiate(toSpawn, spawnLocation, Quaternion.Euler(0,0,0)) as GameObject;
+		spawnedObstacle = Instantiate(toSpawn, spawnLocation, Quaternion.identity) as GameObject;
 		obstacleList.Add(spawnedObstacle);
 		//Wait till touchdownMade
 		while(!touchdownMade){
